@@ -42,7 +42,7 @@ public class MyGooglePlay : MonoBehaviour {
 	  Authenticated = false;
 	  AuthenticationDone = false;
 	  isInitialized = false;
-	  LBName = "YOUR_LEADERBOARD_ID";
+	  LBName = "LEADERBOARD_ID_BEST_SCORE";
 	  if(AutoStart)
 		Init();
 	  MyTools.Log("MyGooglePlay Class Initialized!");
@@ -91,7 +91,7 @@ public class MyGooglePlay : MonoBehaviour {
 		// A score earned while signed out is pushed now, and the pending flag is cleared so it is
 		// not sent twice.
 		if(MyPlayerData.GPNeedToSave){
-		  DORVANEX.iMyGooglePlay.ReportScore("YOUR_LEADERBOARD_ID", MyPlayerData.GPScore);
+		  DORVANEX.iMyGooglePlay.ReportScore(LBName, MyPlayerData.GPScore);
 		  MyPlayerData.GPNeedToSave = false;
 		}
 		

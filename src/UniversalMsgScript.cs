@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DORVANEX;
+using static DORVANEX;
 
 /// <summary>
 /// Modal pop-up driven by a title string: ShowMessage picks the text and the buttons, and MsgMode
