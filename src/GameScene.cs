@@ -37,6 +37,10 @@ public class GameScene : MonoBehaviour
         {
             MyEventManager.TriggerGameResume();
         }
+        else
+        {
+            MyEventManager.TriggerGamePause();
+        }
     }
 
     void OnDestroy()
