@@ -59,10 +59,10 @@ public class RoadControlScript : MonoBehaviour {
 	void Update () {
 		if(Moving){
 			if (Rd1.transform.position.x > StartPos){ 
-				Rd1.transform.position = new Vector2(-StartPos, Rd1.transform.position.y); 
+				Rd1.transform.position = new Vector2(Rd2.transform.position.x - StartPos, Rd1.transform.position.y); 
 			}
 			if (Rd2.transform.position.x > StartPos){ 
-				Rd2.transform.position = new Vector2(-StartPos, Rd2.transform.position.y); 
+				Rd2.transform.position = new Vector2(Rd1.transform.position.x - StartPos, Rd2.transform.position.y); 
 			}
 
 			if (Sw1.transform.position.x > SWStartPos){ 
