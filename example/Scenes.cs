@@ -213,6 +213,8 @@ public static class Scenes
         control.Tree1 = templates[3]; control.Tree2 = templates[4]; control.Tree3 = templates[5];
         control.Tree4 = templates[6]; control.Tree5 = templates[7]; control.Tree6 = templates[8];
 
+        Add<WebViewTest>(Obj("WebView"));
+
         // The road and the sidewalk, each in two pieces a screen wide.
         float width = 5 * (float)Screen.width / Screen.height * 2;
         GameObject road = Obj("Road", null, 0, -4.5f);

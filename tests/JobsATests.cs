@@ -44,6 +44,18 @@ public class JobsATests
     }
 
     [Fact]
+    public void ATapOnTheSplashSkipsItsHold()
+    {
+        Play.Boot();
+        CanvasGroup splash = GameObject.Find("SplashCanvas").GetComponent<CanvasGroup>();
+        Play.Until(() => splash.alpha >= 1, 100);
+        Engine.Press();
+        Engine.Step();
+        Engine.Release();
+        Play.Until(() => Application.loadedLevelName == "GameScene", 150);
+    }
+
+    [Fact]
     public void PlayButtonAppearsWhenTheTruckReachesTheCentreAndNoAdsIsAnnounced()
     {
         Play.Boot();

@@ -381,9 +381,8 @@ public class JobsBTests
     public void WebViewTestDrawsTheBackControl()
     {
         Play.Boot();
-        new GameObject("WebView").AddComponent<WebViewTest>();
-        Engine.Step();
-        Assert.Contains("Back", GUI.Drawn);
+        Play.ToGame();
+        Assert.Equal(new[] { "Back" }, GUI.Drawn);
     }
 
     [Fact]
