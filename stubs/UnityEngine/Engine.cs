@@ -185,6 +185,11 @@ namespace UnityEngine
             copy.SetActive(source.activeSelf);
             copy.transform.parent = parent;
             copy.transform.CopyFrom(source.transform);
+            if (parent == null)
+            {
+                copy.transform.position = source.transform.position;
+                copy.transform.rotation = source.transform.rotation;
+            }
             foreach (Component c in source.components.Skip(1))
             {
                 Component k = (Component)c.Copy();
