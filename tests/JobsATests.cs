@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,16 +7,6 @@ using Xunit;
 public class JobsATests
 {
     static UniversalMsgScript Msg { get { return Play.Game.MsgPanel.GetComponent<UniversalMsgScript>(); } }
-
-    static string Capture(Action act)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { act(); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
-    }
 
     static int AdsShown(string log)
     {
@@ -74,14 +63,14 @@ public class JobsATests
         Play.Boot();
         Play.ToGame();
         Play.Rescue();
-        string log = Capture(() => Play.Miss());
+        string log = Play.Logged(() => Play.Miss());
         Assert.Equal("1", Play.Game.SText.text);
         Assert.Equal("1", Play.Game.BSText.text);
         Assert.True(Play.Game.ResetButton.activeSelf);
         Assert.Equal(0, AdsShown(log));
         for (int over = 2; over <= 5; over++)
         {
-            log = Capture(() => { Program.Click("GameCode", "ResetGame", null); Play.Miss(); });
+            log = Play.Logged(() => { Program.Click("GameCode", "ResetGame", null); Play.Miss(); });
             Assert.Equal(over == 5 ? 1 : 0, AdsShown(log));
         }
         Assert.Equal("0", Play.Game.SText.text);
@@ -193,8 +182,7 @@ public class JobsATests
         Assert.StartsWith("Not connected to\nnetwork!", Msg.MsgText.text);
         Assert.True(Msg.OkButton.gameObject.activeSelf);
         Assert.False(Msg.YesButton.gameObject.activeSelf || Msg.NoButton.gameObject.activeSelf);
-        MyTools.DebugEnabled = true;
-        string log = Capture(() => MyEventManager.TriggerShowMessage("NO SUCH TITLE"));
+        string log = Play.Logged(() => MyEventManager.TriggerShowMessage("NO SUCH TITLE"));
         Assert.Contains("Please check your message! Not available!", log);
         Assert.Equal(("CONNECTION ERROR!", Color.red), (Msg.TitleText.text, Msg.TitleText.color));
         Assert.True(Msg.OkButton.gameObject.activeSelf);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GooglePlayGames.BasicApi.Multiplayer;
 using GooglePlayGames.Native;
@@ -10,21 +9,6 @@ using Xunit;
 public class JobsBTests
 {
     const string Board = "LEADERBOARD_ID_BEST_SCORE";
-
-    static string Logged(Action action)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        MyTools.DebugEnabled = true;
-        try { action(); }
-        finally
-        {
-            MyTools.DebugEnabled = false;
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
 
     static UniversalMsgScript Msg { get { return Play.Game.MsgPanel.GetComponent<UniversalMsgScript>(); } }
 
@@ -128,7 +112,7 @@ public class JobsBTests
 
         Play.Rescue();
         Assert.Equal(2, FB.Score);
-        Assert.Contains("Successfully send request!", Logged(() => Click("InviteClick")));
+        Assert.Contains("Successfully send request!", Play.Logged(() => Click("InviteClick")));
     }
 
     [Fact]
@@ -142,7 +126,7 @@ public class JobsBTests
         Assert.False(FB.IsLoggedIn);
 
         Play.Network(true);
-        string log = Logged(() => Click("ShareClick"));
+        string log = Play.Logged(() => Click("ShareClick"));
         Assert.True(FB.IsLoggedIn);
         Assert.Single(FB.Stories);
         Assert.DoesNotContain("Invite Callback", log);
@@ -336,7 +320,7 @@ public class JobsBTests
         Play.ToGame();
         MyGPMultiplayer mp = DORVANEX.iMyGPMultiplayer;
         var invitation = new Invitation { InvitationId = "inv7", Inviter = new Participant { DisplayName = "Ann" } };
-        string log = Logged(() =>
+        string log = Play.Logged(() =>
         {
             mp.Init();
             mp.CreateQuickGame();

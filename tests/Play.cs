@@ -37,6 +37,22 @@ public static class Play
         Assert.True(condition(), "condition not reached in " + limit + " frames");
     }
 
+    /// <summary>What the game logs (debug logging on) and the stand-ins print while the action runs.</summary>
+    public static string Logged(Action action)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        MyTools.DebugEnabled = true;
+        try { action(); }
+        finally
+        {
+            MyTools.DebugEnabled = false;
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
     public static GameScene Game { get { return GameObject.Find("GameCode").GetComponent<GameScene>(); } }
 
     /// <summary>From boot to the Play button.</summary>

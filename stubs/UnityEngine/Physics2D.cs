@@ -92,8 +92,7 @@ namespace UnityEngine
 
         static List<T> Live<T>() where T : Component
         {
-            return Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>())
-                .Where(c => !(c is Behaviour b) || b.enabled).ToList();
+            return Object.FindObjectsOfType<T>().Where(c => !(c is Behaviour b) || b.enabled).ToList();
         }
 
         internal static void Step()
