@@ -25,7 +25,9 @@ public static class Program
                     case "wait": Engine.Run(int.Parse(w[1])); break;
                     case "press": Engine.Press(); break;
                     case "release": Engine.Release(); break;
-                    case "click": Click(w[1], w[2], w.Length > 3 ? w[3] : null); break;
+                    case "click":
+                        if (w.Length > 4) throw new FormatException("a click takes one argument at most");
+                        Click(w[1], w[2], w.Length > 3 ? w[3] : null); break;
                     case "slide": GameObject.Find(w[1]).GetComponent<Slider>().value = float.Parse(w[2], CultureInfo.InvariantCulture); break;
                     case "key": Engine.Key(Enum.Parse<KeyCode>(w[1])); Engine.Step(); break;
                     case "network": Application.internetReachability = w[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; break;
@@ -35,7 +37,8 @@ public static class Program
                     default: Console.WriteLine("unknown command: " + w[0]); break;
                 }
             }
-            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is NullReferenceException)
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is NullReferenceException
+                || e is InvalidCastException || e is OverflowException)
             {
                 Console.WriteLine("bad command: " + line);
             }
@@ -52,6 +55,7 @@ public static class Program
             if (m == null) continue;
             if (UnityEngine.EventSystems.EventSystem.current) UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject = target;
             var p = m.GetParameters();
+            if (p.Length != (arg == null ? 0 : 1)) throw new ArgumentException(method + " takes " + p.Length + " arguments");
             m.Invoke(script, p.Length == 0 ? null : new[] { Convert.ChangeType(arg, p[0].ParameterType, CultureInfo.InvariantCulture) });
             return;
         }

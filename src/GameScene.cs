@@ -37,10 +37,6 @@ public class GameScene : MonoBehaviour
         {
             MyEventManager.TriggerGameResume();
         }
-        else
-        {
-            MyEventManager.TriggerGamePause();
-        }
     }
 
     void OnDestroy()

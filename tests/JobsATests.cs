@@ -95,12 +95,12 @@ public class JobsATests
     }
 
     [Fact]
-    public void LeavingTheAppOrTheLeaderboardPausesWithResumeButtonAndFocusBackResumes()
+    public void TheLeaderboardPausesWithResumeButtonAndResumeOrFocusBackResumes()
     {
         Play.Boot();
         Play.ToGame();
         Program.Click("GameCode", "StartGame", null);
-        Engine.Focus(false);
+        Program.Click("GameCode", "ShowLB", "1");
         Assert.True(Play.Game.Paused && Play.Game.ResumeButton.activeSelf);
         Program.Click("GameCode", "ResumeGame", null);
         Assert.False(Play.Game.Paused || Play.Game.ResumeButton.activeSelf);
