@@ -76,7 +76,7 @@ public class BGControlScript : MonoBehaviour
             if(Set1.transform.position.x > StartPos)
             {
                 Vector2 Pos = Set1.transform.position;
-                Set1.transform.position = new Vector2(-StartPos, Pos.y);
+                Set1.transform.position = new Vector2(Pos.x - 2 * StartPos, Pos.y);
                 // Each wrap re-randomises the clouds and re-lays the trees, so a recycled set does
                 // not look identical.
                 Set1.GetComponent<BGGeneratorScript>().NewClouds();
@@ -85,7 +85,7 @@ public class BGControlScript : MonoBehaviour
             if(Set2.transform.position.x > StartPos)
             {
                 Vector2 Pos = Set2.transform.position;
-                Set2.transform.position = new Vector2(-StartPos, Pos.y);
+                Set2.transform.position = new Vector2(Pos.x - 2 * StartPos, Pos.y);
                 Set2.GetComponent<BGGeneratorScript>().NewClouds();
                 Set2.GetComponent<BGGeneratorScript>().NewTrees();
             }

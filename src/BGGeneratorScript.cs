@@ -20,6 +20,7 @@ public class BGGeneratorScript : MonoBehaviour
 
     GameObject[]Clouds = new GameObject[MaxCNum];
     GameObject[]Trees = new GameObject[MaxTNum];
+    Vector3[]CloudScales = new Vector3[MaxCNum];
     /// <summary>
     /// Static, so the rotation through tree instances carries on across all generator instances and
     /// across refreshes.
@@ -53,6 +54,7 @@ public class BGGeneratorScript : MonoBehaviour
             }
             Clouds[i].SetActive(false);
             Clouds[i].transform.parent = this.transform;
+            CloudScales[i] = Clouds[i].transform.localScale;
         }
         Trees[0] = Instantiate(Tree1) as GameObject;
         Trees[0].SetActive(false);
@@ -91,10 +93,9 @@ public class BGGeneratorScript : MonoBehaviour
         CloudNum = Random.Range(2, MaxCNum);
         for(int i = 0; i < CloudNum; i ++)
         {
-            Vector3 S = Clouds[i].transform.localScale;
+            Vector3 S = CloudScales[i];
             float Scale = Random.Range(0.7f, 1.1f);
-            // The scale multiplies the current scale, so each refresh compounds it and cloud size
-            // drifts over time.
+            // The scale multiplies the cloud's first scale, so refreshes do not compound it.
             Clouds[i].transform.localScale = new Vector2(S.x * Scale, S.y * Scale);
             Clouds[i].transform.position = new Vector2(GetComponent<Transform>().position.x + Random.Range(MinX , MaxX), Random.Range(MinY, MaxY));
             Clouds[i].SetActive(true);

@@ -27,6 +27,7 @@ public class DORVANEX : MonoBehaviour
     private void HandleOnFullFade()
     {
         MyTools.Log("Showing Loading Screen! Full Fade!");
+        LoadScreen.SetActive(true);
         LoadScreen.GetComponent<CanvasGroup>().alpha = 1;
     }
 
@@ -37,14 +38,14 @@ public class DORVANEX : MonoBehaviour
         if (Application.loadedLevelName == "SplashScreen")
         {
             MyTools.Log("Showing Loading Screen! Level Loaded!");
+            LoadScreen.SetActive(true);
             LoadScreen.GetComponent<CanvasGroup>().alpha = 1;
         }
     }
 
     private void OnLevelWasLoaded(int num)
     {
-        // Deactivated after every level load; the fade handlers only change alpha, never the
-        // active state.
+        // Deactivated after every level load; the fade handlers activate it again.
         LoadScreen.SetActive(false);
     }
 

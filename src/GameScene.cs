@@ -26,7 +26,7 @@ public class GameScene : MonoBehaviour
     public bool Playing, Touching;
     public float TouchLength;
     public bool TurnUsed, LadderFall, HitEvent;
-    private Transform LadderOrigTrans;
+    private Vector3 LadderOrigTrans;
 
     public AudioSource SirenSound, FireSound, LadderSound, VictimSound, EffectSound;
 
@@ -223,9 +223,9 @@ public class GameScene : MonoBehaviour
         HitEvent = false;
         Moving = false;
         TurnUsed = false;
-        // LadderOrigTrans holds the ladder's Transform itself, not a copy of its position. This
-        // assignment therefore sets the ladder to its own current position.
-        if (GotLadderTrans) { Ladder.transform.position = LadderOrigTrans.position; }
+        // LadderOrigTrans holds the ladder's position from the first touch, so the ladder comes
+        // back there from z -15.
+        if (GotLadderTrans) { Ladder.transform.position = LadderOrigTrans; }
     }
 
     // Use this for initialization
@@ -273,7 +273,7 @@ public class GameScene : MonoBehaviour
         Touching = false;
         TouchLength = 0f;
         LadderFall = false;
-        LadderOrigTrans = null;
+        LadderOrigTrans = Vector3.zero;
         GotLadderTrans = false;
         HitEvent = false;
         GameOverTitle.SetActive(false);
@@ -368,7 +368,7 @@ public class GameScene : MonoBehaviour
             {
                 if (!GotLadderTrans)
                 {
-                    LadderOrigTrans = Ladder.transform;
+                    LadderOrigTrans = Ladder.transform.position;
                     // This saves the ladder's x and y from the first touch. ContinueGame puts the
                     // ladder back there at z -15 for each new turn.
                     LadderInvisTrans = new Vector3(Ladder.transform.position.x, Ladder.transform.position.y, -15);

@@ -82,7 +82,7 @@ public class MyAdMob : MonoBehaviour
         #region Converting Unity Coordinates -> Android DP
         //Unity3d = Start at bottom left (0,0)
         //Convert Unity screen dimension to Android dimension
-        float fScale = 160f / (Screen.width / 2f);
+        float fScale = 160f / Screen.dpi;
         //Turn unity3d width to android dp
         BannerDimension = new Vector2((float)Mathf.RoundToInt(Screen.width * fScale), (float)Mathf.RoundToInt(Screen.height * fScale));
         #endregion

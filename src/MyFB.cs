@@ -22,6 +22,7 @@ public class MyFB : MonoBehaviour {
 	public bool isInitialized;
 	public Texture2D ProfilePic;
 	public string UserName;
+	bool APIRetried;
 	
 	#region Listeners
 	void HandleOnDisconnect (){
@@ -64,6 +65,7 @@ public class MyFB : MonoBehaviour {
 		MyTools.Log ("FaceBook Initializing!");
 		MyNetwork.OnDisconnect += HandleOnDisconnect;
 		MyNetwork.OnConnected += HandleOnConnected;
+		isInitialized = true;
 
 	}
 
@@ -119,6 +121,7 @@ public class MyFB : MonoBehaviour {
 
 		MyTools.Log ("Logged in. ID: " + FB.UserId);
 		
+		APIRetried = false;
 		FB.API ("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)", Facebook.HttpMethod.GET, APICallback);
 		LoadUserPicture ();
 		
@@ -148,8 +151,11 @@ public class MyFB : MonoBehaviour {
 		if (result.Error != null)
 		{
 			MyTools.Log(result.Error);
-			// Let's just try again
-			FB.API("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)", Facebook.HttpMethod.GET, APICallback);
+			// Let's try again, once for each login
+			if (!APIRetried) {
+				APIRetried = true;
+				FB.API("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)", Facebook.HttpMethod.GET, APICallback);
+			}
 			return;
 		}
 		
@@ -179,9 +185,8 @@ public class MyFB : MonoBehaviour {
 	
 	private void InviteCallBack(FBResult result) {
 		MyTools.Log("Invite Callback triggerd!");
-		// A non-null result is treated as success; the response text must deserialize to a
-		// dictionary, or TryGetValue is called on null.
-		if (result != null) {
+		// A result with no error and a response text is treated as success.
+		if (result != null && result.Error == null && !string.IsNullOrEmpty(result.Text)) {
 			var responseObject = Json.Deserialize(result.Text) as Dictionary<string, object>;
 			object obj = 0;
 			if (responseObject.TryGetValue ("cancelled", out obj))

@@ -88,11 +88,10 @@ public class MyGooglePlay : MonoBehaviour {
 		  OnGPAuthenticated();
 		MyTools.Log("Successfully logged in! : "+Social.localUser.userName);
 
-		// A score earned while signed out is pushed now, and the pending flag is cleared so it is
-		// not sent twice.
+		// A score earned while signed out is pushed now; ReportScore clears the pending flag once
+		// the report succeeds.
 		if(MyPlayerData.GPNeedToSave){
 		  DORVANEX.iMyGooglePlay.ReportScore(LBName, MyPlayerData.GPScore);
-		  MyPlayerData.GPNeedToSave = false;
 		}
 		
 		MyLB = Social.CreateLeaderboard();
@@ -113,7 +112,7 @@ public class MyGooglePlay : MonoBehaviour {
 	}// Process Authentication//
   
 	private void DidLeaderBoardLoad(bool result){
-		if (result){ 
+		if (result && MyLB != null){ 
 		  MyTools.Log("Leader Board Successfully loaded!");
 		  
 			// Only raises the local scores: a higher leaderboard value overwrites both saved
@@ -178,6 +177,7 @@ public class MyGooglePlay : MonoBehaviour {
 		  Social.ReportScore (score, LeaderBoardID, (bool success) => {
 			if (success){
 				MyTools.Log ("Successfully reported score!");
+				MyPlayerData.GPNeedToSave = false;
 
 			}
 			else{

@@ -23,13 +23,12 @@ public class RoadControlScript : MonoBehaviour {
 		// width, doubled. E.g. size 5, aspect 1.6 gives 16.
 		StartPos = Camera.main.orthographicSize * Camera.main.aspect * 2;
 
-		Bounds bounds = new Bounds(transform.position, Vector3.zero);
+		Bounds bounds = new Bounds(Sw1.transform.position, Vector3.zero);
 		foreach (Renderer render in Sw1.GetComponentsInChildren<Renderer>()) 
 		{
 			bounds.Encapsulate(render.bounds);
 		}
-		// Sw1's width comes from its child renderers. The bounds start at this object's position,
-		// so that point is always included.
+		// Sw1's width comes from its child renderers. The bounds start at Sw1's own position.
 		SWStartPos = bounds.size.x;
 
 		// Start the second copy one width to the left so the two pieces tile with no gap.

@@ -140,12 +140,12 @@ public class MyGPMultiplayer : MonoBehaviour, RealTimeMultiplayerListener
     }
 
     /// <summary>
-    /// If a local user exists, the init event fires right away. If not, the Play Games login runs
-    /// instead, and this event does not fire from here.
+    /// If the local user is signed in, the init event fires right away. If not, the Play Games login
+    /// runs instead, and this event does not fire from here.
     /// </summary>
     public void Init()
     {
-        if (Social.localUser != null) //Check if the GPlay user is logged in
+        if (Social.localUser.authenticated) //Check if the GPlay user is logged in
         {
             //Client ready, no need to re initialize
             isInitialized = true;

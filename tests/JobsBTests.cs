@@ -109,6 +109,10 @@ public class JobsBTests
         Assert.True(FB.IsLoggedIn);
         Assert.Equal("Player", DORVANEX.iMyFB.UserName);
         Assert.Contains("I just saved 1 lives!", Assert.Single(FB.Stories));
+        Play.Network(false);
+        string offline = Play.Logged(() => DORVANEX.iMyFB.Init());
+        Assert.Equal(2, offline.Split('\n').Count(l => l.Contains("APICallback triggerd!")));
+        Play.Network(true);
 
         Play.Rescue();
         Assert.Equal(2, FB.Score);
@@ -256,7 +260,7 @@ public class JobsBTests
         int width = Screen.width, height = Screen.height;
         try
         {
-            foreach (var (pixels, banner) in new[] { (1200, 32), (1350, 50), (2430, 50), (2440, 90) })
+            foreach (var (pixels, banner) in new[] { (1000, 32), (1100, 50), (1890, 50), (1900, 90) })
             {
                 Screen.height = pixels;
                 Play.Boot();
@@ -319,6 +323,10 @@ public class JobsBTests
         Play.Boot();
         Play.ToGame();
         MyGPMultiplayer mp = DORVANEX.iMyGPMultiplayer;
+        DORVANEX.iMyGooglePlay.SignOut();
+        mp.Init();
+        Assert.False(mp.isInitialized);
+        Assert.True(Social.localUser.authenticated);
         var invitation = new Invitation { InvitationId = "inv7", Inviter = new Participant { DisplayName = "Ann" } };
         string log = Play.Logged(() =>
         {
